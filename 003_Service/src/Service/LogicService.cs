@@ -11,7 +11,7 @@ using System.ServiceModel;
 namespace LogicService
 {
     [ComposableBehavior]
-    [ServiceBehavior]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class LogicService: ILogicService
     {
         [Import]
