@@ -4,6 +4,8 @@ using Lib.DataAccess;
 using Lib.Model;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Backend.Tests
 {
     public class AuditDbContextTests
