@@ -8,7 +8,7 @@ using Microsoft.EntityFrameworkCore;
 namespace Lib.DataAccess
 {
     /// <summary>
-    /// EF context over the blog entities; while EnableAuditLog is on, saving writes an Audit row per changed column
+    /// EF context over the blog entities; while EnableAuditLog is on, saving writes an Audit row per column of each added or deleted entity and per changed column of each modified one
     /// </summary>
     public class AuditDbContext : DbContext
     {
