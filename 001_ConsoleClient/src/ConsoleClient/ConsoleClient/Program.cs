@@ -10,16 +10,16 @@ namespace ConsoleClient
     {
         static void Main(string[] args)
         {
-            var instance = new Importer();
-            instance.DoImport();
-            instance.DoWork();
+            var importer = new Importer();
+            importer.DoImport();
+            importer.DoWork();
         }
 
     }
 
     public class Importer
     {
-        [Import] internal Lazy<LogicServiceClient> ProxtService;
+        [Import] internal Lazy<LogicServiceClient> ProxyService;
 
         public void DoImport()
         {
@@ -31,28 +31,28 @@ namespace ConsoleClient
         public void DoWork()
         {
             //Create an ID for your blog post to save
-            Guid instance = Guid.NewGuid();
+            Guid postId = Guid.NewGuid();
             //Create an ID for your new post category
-            Guid instance1 = Guid.NewGuid();
+            Guid categoryId = Guid.NewGuid();
 
             //Save new category and post
             Console.WriteLine("Enter Category of your blog post:");
             Category Category = new Category
             {
-                Id = instance1,
+                Id = categoryId,
                 Name = Console.ReadLine()
             };
             Console.WriteLine("Enter Title of your blog post:");
             BlogPost Post = new BlogPost
             {
-                Id = instance,
+                Id = postId,
                 Title = Console.ReadLine(),
                 Content = "Hello Universe!",
                 PublishDate = new DateTime(2011, 1, 1),
                 Category = Category
             };
 
-            var Result = ProxtService.Value.Invoke.SetData(Post);
+            var Result = ProxyService.Value.Invoke.SetData(Post);
 
             //If else expression that's used to display respective values according to bool on target client
             if (Result)
@@ -66,7 +66,7 @@ namespace ConsoleClient
 
             //Load all posts to client
             Console.WriteLine("List of all post:");
-            var ListOfPosts = ProxtService.Value.Invoke.GetBlogPosts();
+            var ListOfPosts = ProxyService.Value.Invoke.GetBlogPosts();
             foreach (var post in ListOfPosts)
             {
                 Console.WriteLine(post.Title);
@@ -74,7 +74,7 @@ namespace ConsoleClient
 
             //Load all category to client
             Console.WriteLine("List of all category:");
-            var ListOfCategories = ProxtService.Value.Invoke.GetAllCategories();
+            var ListOfCategories = ProxyService.Value.Invoke.GetAllCategories();
             foreach (var category in ListOfCategories)
             {
                 Console.WriteLine(category.Name);
