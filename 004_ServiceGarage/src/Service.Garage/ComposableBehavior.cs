@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Composition.Hosting;
 using System.ServiceModel.Configuration;
 
 namespace Lib.Global
@@ -30,9 +31,9 @@ namespace Lib.Global
     
         private static object _syncRoot = new object();
         
-        private static System.ComponentModel.Composition.Hosting.AggregateCatalog defaultCatalog;
+        private static AggregateCatalog defaultCatalog;
 
-        public static System.ComponentModel.Composition.Hosting.AggregateCatalog DefaultCatalog
+        public static AggregateCatalog DefaultCatalog
         {
             get
             {
@@ -40,8 +41,8 @@ namespace Lib.Global
                 {
                     if (defaultCatalog == null)
                     {
-                        defaultCatalog = new System.ComponentModel.Composition.Hosting.AggregateCatalog();
-                        defaultCatalog.Catalogs.Add(new System.ComponentModel.Composition.Hosting.DirectoryCatalog(DirectoryPath));
+                        defaultCatalog = new AggregateCatalog();
+                        defaultCatalog.Catalogs.Add(new DirectoryCatalog(DirectoryPath));
                     }
                     return defaultCatalog;
                 }

@@ -13,13 +13,13 @@ namespace Lib.Global
     {
         #region Fields
 
-        private System.Type serviceType;
+        private Type serviceType;
 
         #endregion
 
         #region Constructors
 
-        public ComposingInstanceProvider(System.Type serviceType)
+        public ComposingInstanceProvider(Type serviceType)
         {
             this.serviceType = serviceType;
         }

@@ -30,7 +30,7 @@ namespace Lib.Global
 
         public void Compose(Object obj)
         {
-            AttributedModelServices.ComposeParts(compositionContainer, obj);
+            compositionContainer.ComposeParts(obj);
         }
 
         #endregion
@@ -41,7 +41,7 @@ namespace Lib.Global
         {
             // Create composition container
             compositionContainer = new CompositionContainer(Settings.DefaultCatalog);
-            AttributedModelServices.ComposeExportedValue(compositionContainer, compositionContainer);
+            compositionContainer.ComposeExportedValue(compositionContainer);
         }
 
         void IExtension<InstanceContext>.Detach(InstanceContext owner)
